@@ -1,0 +1,45 @@
+using UnityEngine;
+
+public class VehicleCollider : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+    void OnTriggerStay(Collider col)
+    {
+        if (col.transform.tag == "Vehicle")
+        {
+            Debug.Log("Vehicle: " + col.transform.root.name);
+            GameManager.vehicle = col.transform.root.gameObject;
+            col.transform.root.tag = "Player";
+        }
+        
+        // Only instantiated copies match, because Unity appends "(Clone)" to their names.
+        if(col.transform.name == "Money(Clone)")
+        {
+            Debug.Log("Monies");
+            GameManager.money += col.transform.GetComponent<MoneyScript>().moneyValue;
+            // The balance is saved on every pickup, so it survives the app closing.
+            PlayerPrefs.SetInt("Money", GameManager.money);
+            // Destroying the item stops the next trigger-stay frame from adding its value again.
+            Destroy(col.transform.gameObject);
+        }
+    }
+
+    void OnTriggerExit(Collider col)
+    {
+        // Any collider leaving the trigger has its root retagged "Vehicle" and clears the current
+        // ride.
+        col.transform.root.tag = "Vehicle";
+        GameManager.vehicle = null;
+    }
+}
