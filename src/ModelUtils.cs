@@ -14,3 +14,7 @@ public struct EdgeHit
     public Edge splitA;
     public Edge splitB;
 }
+
+public struct Edge
+{
+}
