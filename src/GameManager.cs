@@ -84,11 +84,11 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void Accelerate() {
-
+		acceleratorOn = true;
 	}
 
 	public void NotAccelerateCar() {
-
+		acceleratorOn = false;
 	}
 	public void Braking() {
 

@@ -58,11 +58,11 @@ public class Title : MonoBehaviour {
 	}
 
 	public void MissionsIn () {
-
+		missionsPanelAnim.Play ("MissionsIn");
 	}
 
 	public void MissionsOut() {
-	
+		missionsPanelAnim.Play ("MissionsOut");
 	}
 	public void GraphicsLow() {
 		QualitySettings.SetQualityLevel(1);

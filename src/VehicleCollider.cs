@@ -37,9 +37,12 @@ public class VehicleCollider : MonoBehaviour
 
     void OnTriggerExit(Collider col)
     {
-        // Any collider leaving the trigger has its root retagged "Vehicle" and clears the current
-        // ride.
-        col.transform.root.tag = "Vehicle";
-        GameManager.vehicle = null;
+        // Only the current ride leaving the trigger has its root retagged "Vehicle" and clears the
+        // ride; anything else that leaves keeps its tag.
+        if (col.transform.root.gameObject == GameManager.vehicle)
+        {
+            col.transform.root.tag = "Vehicle";
+            GameManager.vehicle = null;
+        }
     }
 }

@@ -58,7 +58,7 @@ public class JobTests {
 
 	[Fact]
 	public void TitlePanelsPlayTheirAnimations() {
-		foreach (var (method, panel) in new[] { ("GraphicsIn", "GraphicsPanel"), ("GraphicsOut", "GraphicsPanel") }) {
+		foreach (var (method, panel) in new[] { ("GraphicsIn", "GraphicsPanel"), ("GraphicsOut", "GraphicsPanel"), ("MissionsIn", "MissionsPanel"), ("MissionsOut", "MissionsPanel") }) {
 			Run("click " + method);
 			Assert.True(Get<Animator>(panel).GetCurrentAnimatorStateInfo(0).IsName(method));
 		}
@@ -87,7 +87,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void PlayerEntersTheVanAndLeavesItAtTheSpawnPoint() {
+	public void PlayerEntersTheVanLeavesItAtTheSpawnPointAndWalksAway() {
 		Level();
 		var button = Named("EnterVehicleButton");
 		var player = Named("Player");
@@ -104,6 +104,18 @@ public class JobTests {
 		Assert.False(van.GetComponent<CarUserControl>().enabled || van.GetComponent<CarAudio>().enabled);
 		Assert.Null(GameObject.Find("VehicleCamera(Clone)"));
 		Assert.True(button.activeSelf);
+		Run("move Player -10 0 30", "wait 0.04");
+		Assert.False(button.activeSelf);
+		Assert.Equal("Vehicle", van.tag);
+	}
+
+	[Fact]
+	public void PedalsSetAndClearTheAccelerator() {
+		Level();
+		Run("click Accelerate");
+		Assert.True(GameManager.acceleratorOn);
+		Run("click NotAccelerateCar");
+		Assert.False(GameManager.acceleratorOn);
 	}
 
 	[Fact]
@@ -217,14 +229,16 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void ShotsLeaveHolesFivePerSecondAndHitTheEnemy() {
+	public void ShotsLeaveHolesFivePerSecondAndHitTheEnemyAfterThePlayerWalkedPastIt() {
 		Level();
 		var vanEnd = Named("VanEnd");
 		Run("move VanEnd 0 0.5 10", "click RifleOn", "click Shooting", "wait 1", "click StopShooting", "wait 0.3");
 		Assert.Equal(5, Engine.objects.Count(g => g.name == "BulletHole(Clone)" && g.transform.parent == vanEnd.transform));
 		Assert.False(Get<Animator>("Player").GetBool("RifleShoot"));
 		var driver = Get<ActionsGirl>("Driver");
-		Run("move VanEnd 4 0 200", "move Driver 0 0 10", "click Shooting", "wait 0.04");
+		Run("move VanEnd 4 0 200", "move Driver 0 0 10", "move Player 0 0 9", "wait 0.06", "move Player 0 0 0", "wait 0.06");
+		Assert.Equal("Enemy", driver.tag);
+		Run("click Shooting", "wait 0.04");
 		Assert.Equal(1, driver.hits);
 	}
 
