@@ -43,7 +43,7 @@ public static class Program {
 		switch (word.FirstOrDefault()) {
 			case "click" when word.Length == 2:
 				// A UI button: the method on every script of an active object that declares it.
-				foreach (var script in Engine.Live().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
+				foreach (var script in Engine.Scripts())
 					if (script.GetType().GetMethod(word[1], BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly, Type.EmptyTypes) != null)
 						Engine.Send(script, word[1]);
 				break;

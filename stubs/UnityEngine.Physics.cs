@@ -42,15 +42,16 @@ namespace UnityEngine {
 			var d = direction.normalized;
 			var nearest = maxDistance;
 			foreach (var c in Colliders()) {
+				Vector3 min = c.min, max = c.max;
 				float enter = 0, exit = float.MaxValue;
 				var face = -1;
 				for (var k = 0; k < 3; k++) {
 					if (d[k] == 0) {
-						if (origin[k] < c.min[k] || origin[k] > c.max[k])
+						if (origin[k] < min[k] || origin[k] > max[k])
 							exit = -1;
 						continue;
 					}
-					float t1 = (c.min[k] - origin[k]) / d[k], t2 = (c.max[k] - origin[k]) / d[k];
+					float t1 = (min[k] - origin[k]) / d[k], t2 = (max[k] - origin[k]) / d[k];
 					if (t1 > t2)
 						(t1, t2) = (t2, t1);
 					if (t1 > enter) {

@@ -138,7 +138,7 @@ namespace UnityEngine {
 		internal static int? pendingScene;
 
 		internal static List<GameObject> Live() => objects.Where(g => g.activeInHierarchy).ToList();
-		static List<MonoBehaviour> Scripts() => Live().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+		internal static List<MonoBehaviour> Scripts() => Live().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
 
 		public static void Frame() {
 			foreach (var s in Scripts().Where(s => !s.awoken)) {
