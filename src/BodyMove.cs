@@ -39,8 +39,8 @@ public class BodyMove : MonoBehaviour
 		if (bodyMove) {
 			Vector3 fwd = rifleSpawnPoint.transform.TransformDirection (Vector3.forward);
 
-			if (Physics.Raycast (rifleSpawnPoint.transform.position, Vector3.forward, out hit, 100f)) {
-				transform.LookAt (fwd);
+			if (Physics.Raycast (rifleSpawnPoint.transform.position, fwd, out hit, 100f)) {
+				transform.LookAt (transform.position + fwd);
 			} else {
 				Vector3 endPos;
 				endPos = PlayerScript.endPoint.position;

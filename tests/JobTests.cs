@@ -222,7 +222,10 @@ public class JobTests {
 		Run("axis Mouse X 0", "move VanEnd 0 0.5 10", "wait 0.5");
 		Assert.Equal(new Vector3(0, 0.5f, 9), crosshair.transform.position);
 		Assert.True(body.bodyMove);
-		Assert.NotEqual(Quaternion.identity, body.transform.rotation);
+		// The rifle turned toward the van on the right: the body faces along that aim.
+		Named("BulletSpawnPoint").transform.rotation = Quaternion.LookRotation(new Vector3(1, 0, 0));
+		Run("move VanEnd 4 0 200", "wait 0.02");
+		Assert.Equal(1, body.transform.forward.x, 3);
 		Run("click RifleOff", "wait 0.1");
 		Assert.False(Named("RifleSkorpion").activeSelf || crosshair.GetComponent<Renderer>().enabled);
 		Assert.Equal(30, camera.fieldOfView, 3);
