@@ -30,7 +30,9 @@ public class VehicleCollider : MonoBehaviour
             GameManager.money += col.transform.GetComponent<MoneyScript>().moneyValue;
             // The balance is saved on every pickup, so it survives the app closing.
             PlayerPrefs.SetInt("Money", GameManager.money);
-            // Destroying the item stops the next trigger-stay frame from adding its value again.
+            // Destroy waits for the frame's end, so the collider goes off now and no later physics
+            // step of this frame adds its value again.
+            col.enabled = false;
             Destroy(col.transform.gameObject);
         }
     }
