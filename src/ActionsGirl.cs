@@ -46,9 +46,9 @@ public class ActionsGirl : MonoBehaviour
 			characterSpeed = 3;
             // target must be assigned before the first hit. The look direction points from the
             // shooter to this object, so forward movement carries it away.
-            var _target = target.position;
-            _target.y = 0;
-            this.transform.rotation = Quaternion.LookRotation(transform.position - _target);
+            var targetPosition = target.position;
+            targetPosition.y = 0;
+            this.transform.rotation = Quaternion.LookRotation(transform.position - targetPosition);
 
         }
 

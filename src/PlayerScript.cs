@@ -49,18 +49,18 @@ public class PlayerScript : MonoBehaviour {
 						h = CrossPlatformInputManager.GetAxis ("Mouse X");
 						v = CrossPlatformInputManager.GetAxis ("Mouse Y");
 						// On a miss this point is ignored and the crosshair goes to endPoint.
-						Vector3 position1 = hitCh.point;
+						Vector3 crosshairPoint = hitCh.point;
 						// Negative speed inverts Mouse Y: positive input lowers the point. Offsets
 						// are world x and y, not relative to facing.
-						position1.y += v * -verticalSpeed * Time.deltaTime;
-						position1.x += h * horizontalSpeed * Time.deltaTime;
-						hitCh.point = position1;
+						crosshairPoint.y += v * -verticalSpeed * Time.deltaTime;
+						crosshairPoint.x += h * horizontalSpeed * Time.deltaTime;
+						hitCh.point = crosshairPoint;
 						// endPoint keeps each frame's offset, so it drifts further the longer the
 						// mouse moves.
-						Vector3 position2 = endPoint.position;
-						position2.y += v * -verticalSpeed * Time.deltaTime;
-						position2.x += h * horizontalSpeed * Time.deltaTime;
-			endPoint.position = position2;
+						Vector3 endPointPosition = endPoint.position;
+						endPointPosition.y += v * -verticalSpeed * Time.deltaTime;
+						endPointPosition.x += h * horizontalSpeed * Time.deltaTime;
+			endPoint.position = endPointPosition;
 						if (hit) {
 								crosshair.position = hitCh.point;
 						} else {
