@@ -22,8 +22,6 @@ public class BodyMove : MonoBehaviour
 	/// LateUpdate runs after animation, so the rotation set here holds for this frame.
 	/// </summary>
 	void LateUpdate () {
-		Vector3 pp = new Vector3 (Screen.width/2, Screen.height/2, 0);
-
 		if (PlayerScript.aimingToShoot) {
 			timer+=1*Time.deltaTime;
 			// The body turns only after more than one second of continuous aiming.

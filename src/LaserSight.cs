@@ -11,8 +11,7 @@ public class LaserSight : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Point 1 is pushed 1000 units along z, in whatever space the renderer uses.
-		var endPosition = new Vector3(0, 0, 1000);
-		lineRenderer.SetPosition(1, endPosition);
+		lineRenderer.SetPosition(1, new Vector3(0, 0, 1000));
 	
 	}
 }

@@ -249,11 +249,6 @@ namespace UnityEngine {
 		public static bool GetKey(string name) => held.Contains(name);
 	}
 
-	public static class Screen {
-		public static int width = 1280;
-		public static int height = 720;
-	}
-
 	public static class Debug {
 		public static void Log(object message) { Console.WriteLine(message); }
 	}
